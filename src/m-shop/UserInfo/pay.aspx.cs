@@ -6,7 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using MiteTo;
+using SengGuipin;
 using mttShopBL;
 using System.Collections.Generic;
 using Com.Alipay;

@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using MiteTo;
+using SengGuipin;
 using mttShopBL;
 
 public partial class UserInfo_Default : conn

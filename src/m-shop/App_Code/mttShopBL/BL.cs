@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text.RegularExpressions;
+using SengGuipin;
+
+namespace mttShopBL
+{
+    /// <summary>
+    /// 数据访问：T为BL+表名的类，对该表查询、增加、修改、删除
+    /// </summary>
+    public class BL<T>
+    {
+        public static string TableName
+        {
+            get { return typeof(T).Name.Substring(2); }
+        }
+
+        /// <summary>
+        /// SELECT strField FROM 表 strWhere，出错时返回null
+        /// </summary>
+        public static DataTable getDtb(string strName, string strWhere, string strField)
+        {
+            string strLimit = "";
+            Match top = Regex.Match(strField, @"^\s*top\s+(\d+)\s+", RegexOptions.IgnoreCase);
+            if (top.Success)
+            {
+                strField = strField.Substring(top.Length);
+                strLimit = " LIMIT " + top.Groups[1].Value;
+            }
+            return clsSqlConn.GetDataTable("SELECT " + strField + " FROM " + TableName + " " + strWhere + strLimit);
+        }
+
+        /// <summary>
+        /// 增加一条记录，返回新记录的编号
+        /// </summary>
+        public static int Insert(Md md)
+        {
+            return clsSqlConn.ExecuteInsert(Insert(md, true));
+        }
+
+        /// <summary>
+        /// 增加语句，blSql为true时只返回语句
+        /// </summary>
+        public static string Insert(Md md, bool blSql)
+        {
+            Dictionary<string, object> fields = md.Fields;
+            List<string> values = new List<string>();
+            foreach (object value in fields.Values)
+            {
+                values.Add(clsSqlConn.SqlValue(value));
+            }
+            string strSql = "INSERT INTO " + TableName + " (" + string.Join(",", fields.Keys) + ") VALUES (" + string.Join(",", values) + ")";
+            if (!blSql)
+            {
+                clsSqlConn.ExecuteSql(strSql);
+            }
+            return strSql;
+        }
+
+        /// <summary>
+        /// 修改已设置的字段
+        /// </summary>
+        public static int Update(Md md, string strWhere)
+        {
+            List<string> values = new List<string>();
+            foreach (KeyValuePair<string, object> field in md.Fields)
+            {
+                values.Add(field.Key + "=" + clsSqlConn.SqlValue(field.Value));
+            }
+            return clsSqlConn.ExecuteSql("UPDATE " + TableName + " SET " + string.Join(",", values) + " " + strWhere);
+        }
+
+        /// <summary>
+        /// 修改字段，strValue为SQL表达式
+        /// </summary>
+        public static void Update(string[] strField, string[] strValue, string strWhere)
+        {
+            clsService.UpdateTable(strField, strValue, strWhere, TableName, false);
+        }
+
+        public static int Delete(string strWhere)
+        {
+            return clsSqlConn.ExecuteSql("DELETE FROM " + TableName + " " + strWhere);
+        }
+    }
+
+    public class BLAddr : BL<BLAddr> { }
+    public class BLUserInfo : BL<BLUserInfo> { }
+    public class BLCouponType : BL<BLCouponType> { }
+    public class BLuseInt : BL<BLuseInt> { }
+    public class BLdetailCoupon : BL<BLdetailCoupon> { }
+    public class BLshopCoupon : BL<BLshopCoupon> { }
+    public class BLdetailCart : BL<BLdetailCart> { }
+    public class BLshopCart : BL<BLshopCart> { }
+    public class BLIntegral : BL<BLIntegral> { }
+    public class BLJifo : BL<BLJifo> { }
+    public class BLPrepaid : BL<BLPrepaid> { }
+    public class BLOnlinePay : BL<BLOnlinePay> { }
+    public class BLpeiSong : BL<BLpeiSong> { }
+    public class BLwebBase : BL<BLwebBase> { }
+}
