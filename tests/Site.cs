@@ -50,6 +50,13 @@ public class Site
         return Html = response.Content.ReadAsStringAsync().Result;
     }
 
+    // 在 after 之后第一个文字为 text 的回发链接，作为 Post 的 button
+    public string Link(string after, string text)
+    {
+        var m = Regex.Match(Html.Substring(Html.IndexOf(after)), "__doPostBack\\(&#39;([^&]+)&#39;,&#39;&#39;\\)\">" + text + "<");
+        return "$" + m.Groups[1].Value;
+    }
+
     static string Attr(string tag, string name)
     {
         var m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
