@@ -13,7 +13,7 @@ if ! dpkg -s $PACKAGES >/dev/null 2>&1; then
     DEBIAN_FRONTEND=noninteractive apt-get install -y $PACKAGES
 fi
 
-listening() { ss -ltn | grep -q "127.0.0.1:$1 "; }
+listening() { (echo >/dev/tcp/127.0.0.1/$1) 2>/dev/null; }
 
 # 网站的 bin：MySqlConnector 和 stubs/ 中的替身
 dotnet build m-shop.csproj -nologo -v q
