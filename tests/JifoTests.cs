@@ -34,7 +34,7 @@ public class JifoTests
         site.Get("/UserInfo/Nojifo.aspx");
         Assert.Equal("/", site.Path);
         Assert.Contains("btnLogin", site.Html);
-        foreach (string query in new[] { "jifo=wrong&blforget=0", "jifo=right&blforget=x" })
+        foreach (string query in new[] { "jifo=wrong&blforget=0", "jifo=right&blforget=x", "jifo=wrong%5C&blforget=0" })
         {
             Assert.Contains("alert('参数错误！');location.href='../';", site.Get($"/UserInfo/jifo.aspx?UserName={me.Name}@shop.example&{query}"));
         }

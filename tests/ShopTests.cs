@@ -86,10 +86,12 @@ public class ShopTests
     }
 
     [Fact]
-    public void FreightIsFreeAboveNoFreight()
+    public void FreightIsTheProvincesAndFreeAboveNoFreight()
     {
         var s = Shopper();
-        ToCart(s.Site, "甲" + s.Name);
+        Site.Exec($"INSERT INTO Addr (UserId,AUserName,Amobile,Asheng,Acity,Aadd) VALUES ({s.Uid},'王五','137','Hawai''i','Hilo','1 Main St')");
+        Site.Exec("INSERT INTO peiSong (ComName, provinceName, Pmoney) SELECT 11, 'Hawai''i', 15 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM peiSong WHERE provinceName='Hawai''i')");
+        Assert.Contains("运费：15.00", ToCart(s.Site, "甲" + s.Name));
         string html = SetNum(s.Site, s.A, 3);
         Assert.Contains("商品金额：270.00　优惠：0.00　运费：0.00 <b style=\"color:red;\">全站满 200.00 免运费</b>", html);
         Assert.Contains("实付金额：270.00", html);
@@ -112,7 +114,7 @@ public class ShopTests
             Assert.Contains($"优惠：{discount}", s.Site.Post("BtnCheck", new() { ["txtDCode"] = code + s.Name }));
         }
         Assert.Contains("实付金额：160.00", s.Site.Html);
-        Assert.Contains("alert('优惠券号输入错误！');", s.Site.Post("BtnCheck", new() { ["txtDCode"] = "X" + s.Name }));
+        Assert.Contains("alert('优惠券号输入错误！');", s.Site.Post("BtnCheck", new() { ["txtDCode"] = "X" + s.Name + "\\" }));
         Assert.Contains("alert('此优惠券已经用完！');", s.Site.Post("BtnCheck", new() { ["txtDCode"] = "U" + s.Name }));
 
         s.Site.Post("BtnCheck", new() { ["txtDCode"] = "C" + s.Name });

@@ -57,7 +57,7 @@ public partial class UserInfo_shopCart : conn
     {
         string strProcedureName = "GetTnYunFei";
         DataTable dt;
-        dt = mttShopBL.BLpeiSong.getDtb(strProcedureName, "WHERE ComName=" + DropKd.SelectedValue + " and provinceName like '" + LitAsheng.Text + "%'", "Pmoney");
+        dt = mttShopBL.BLpeiSong.getDtb(strProcedureName, "WHERE ComName=" + DropKd.SelectedValue + " and provinceName like '" + SqlText(LitAsheng.Text) + "%'", "Pmoney");
         if (dt == null) { return; }
         if (dt.Rows.Count > 0)
         {
@@ -353,7 +353,7 @@ public partial class UserInfo_shopCart : conn
     }
     private static string SqlText(string value)
     {
-        return value == null ? "" : value.Replace("'", "''");
+        return value == null ? "" : value.Replace("\\", "\\\\").Replace("'", "''");
     }
     private static string SqlNumber(string value)
     {
