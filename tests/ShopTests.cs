@@ -75,7 +75,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void TooLittleMoneyPaysNothing()
+    public void TooLittleMoneyOrNoAddressPaysNothing()
     {
         var s = Shopper("100");
         ToCart(s.Site, "甲" + s.Name);
@@ -83,6 +83,12 @@ public class ShopTests
         Assert.Contains("alert('您账户余额不足，请先冲值！');", s.Site.Post("btnBuy"));
         Assert.Equal(100m, Site.Scalar($"SELECT Money FROM UserInfo WHERE Uid={s.Uid}"));
         Assert.Equal(1L, Site.Scalar($"SELECT COUNT(*) FROM shopCart WHERE UserId={s.Uid} AND shopStatus='1'"));
+
+        var n = Shopper();
+        Site.Exec($"DELETE FROM Addr WHERE UserId={n.Uid}");
+        ToCart(n.Site, "甲" + n.Name);
+        Assert.Contains("alert('请先添加收货地址！');", n.Site.Post("btnBuy"));
+        Assert.Equal(1000m, Site.Scalar($"SELECT Money FROM UserInfo WHERE Uid={n.Uid}"));
     }
 
     [Fact]

@@ -154,6 +154,11 @@ public partial class UserInfo_shopCart : conn
     protected void btnBuy_Click(object sender, EventArgs e)
     {
 
+        if (DropAddr.SelectedValue == "")
+        {
+            clsJavaScript.Show("请先添加收货地址！");
+            return;
+        }
         if (Convert.ToDouble(getUserField(cookie.CkeSession["UiUid"], "Money")) < Convert.ToDouble(LitSj.Text))
         {
             clsJavaScript.Show("您账户余额不足，请先冲值！");
