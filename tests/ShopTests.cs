@@ -112,7 +112,7 @@ public class ShopTests
         int reach = Convert.ToInt32(Site.Scalar($"INSERT INTO shopCoupon (CouponName,CouponType,FaceValue,EndTime) VALUES ('满减',0,0,'2030-01-01'); SELECT LAST_INSERT_ID()"));
         int cash = Convert.ToInt32(Site.Scalar($"INSERT INTO shopCoupon (CouponName,CouponType,FaceValue,EndTime) VALUES ('现金',1,30,'2030-01-01'); SELECT LAST_INSERT_ID()"));
         int rate = Convert.ToInt32(Site.Scalar($"INSERT INTO shopCoupon (CouponName,CouponType,FaceValue,EndTime) VALUES ('折扣',2,0.8,'2030-01-01'); SELECT LAST_INSERT_ID()"));
-        Site.Exec($"INSERT INTO CouponType VALUES ({reach},100,10),({reach},150,20)");
+        Site.Exec($"INSERT INTO CouponType VALUES ({reach},100,10),({reach},150,20),({reach},200,50)");
         Site.Exec($"INSERT INTO detailCoupon (CpId,DCode,UserId,surplus) VALUES ({reach},'R{s.Name}',{s.Uid},-1),({cash},'C{s.Name}',{s.Uid},-1),"
             + $"({cash},'H{s.Name}',{s.Uid},12.5),({rate},'Z{s.Name}',{s.Uid},-1),({cash},'U{s.Name}',{s.Uid},0)");
         foreach (var (code, discount) in new[] { ("R", "20.00"), ("H", "12.50"), ("Z", "36.00"), ("C", "30.00") })

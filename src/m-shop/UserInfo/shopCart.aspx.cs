@@ -299,7 +299,7 @@ public partial class UserInfo_shopCart : conn
                     double JM = 0.00;
                     for (int i = 0; i < ctb.Rows.Count; i++)
                     {
-                        if (hj < Convert.ToDouble(ctb.Rows[i]["reachInt"].ToString()))
+                        if (hj < Convert.ToDouble(ctb.Rows[i]["reachInt"].ToString()) && Convert.ToDouble(LitCount.Text) >= Convert.ToDouble(ctb.Rows[i]["reachInt"].ToString()))
                         {
                             hj = Convert.ToDouble(ctb.Rows[i]["reachInt"].ToString());
                             JM = Convert.ToDouble(ctb.Rows[i]["reduceInt"].ToString());
