@@ -52,6 +52,11 @@ public class ProfileTests
         site.Post("BtnDelete");
         Assert.Equal(0L, Site.Scalar($"SELECT COUNT(*) FROM Addr WHERE UserId={me.Uid} AND AUserName='张三'"));
         Assert.Equal(1L, Site.Scalar($"SELECT COUNT(*) FROM Addr WHERE UserId={me.Uid}"));
+
+        var other = Site.NewMember();
+        var otherSite = new Site();
+        otherSite.Login(other.Name);
+        Assert.Contains("<input name=\"DropAsheng\" value=\"\" />", otherSite.Get("/UserInfo/AddrList.aspx"));
     }
 
     [Fact]

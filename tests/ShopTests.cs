@@ -131,6 +131,22 @@ public class ShopTests
     }
 
     [Fact]
+    public void AnotherMembersCouponCheckLeavesTheCouponBeingPaid()
+    {
+        var s = Shopper();
+        var t = Shopper();
+        ToCart(s.Site, "甲" + s.Name);
+        ToCart(t.Site, "甲" + t.Name);
+        int cash = Convert.ToInt32(Site.Scalar($"INSERT INTO shopCoupon (CouponName,CouponType,FaceValue,EndTime) VALUES ('现金',1,500,'2030-01-01'); SELECT LAST_INSERT_ID()"));
+        int rate = Convert.ToInt32(Site.Scalar($"INSERT INTO shopCoupon (CouponName,CouponType,FaceValue,EndTime) VALUES ('折扣',2,0.8,'2030-01-01'); SELECT LAST_INSERT_ID()"));
+        Site.Exec($"INSERT INTO detailCoupon (CpId,DCode,UserId,surplus) VALUES ({cash},'G{s.Name}',{s.Uid},-1),({rate},'Z{t.Name}',{t.Uid},-1)");
+        s.Site.Post("BtnCheck", new() { ["txtDCode"] = "G" + s.Name });
+        t.Site.Post("BtnCheck", new() { ["txtDCode"] = "Z" + t.Name });
+        s.Site.Post("btnBuy");
+        Assert.Equal(410m, Site.Scalar($"SELECT surplus FROM detailCoupon WHERE DCode='G{s.Name}'"));
+    }
+
+    [Fact]
     public void ShippedOrderIsConfirmedAndItsPointsAreGiven()
     {
         var s = Shopper();

@@ -17,7 +17,7 @@ public class UserInfo_Nojifo : conn
     protected UserInfo_temp_bottom PageBottom;
 
     clsCookie cookie = new clsCookie();
-    public static string strMail = "";
+    public string strMail = "";
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsLogin())

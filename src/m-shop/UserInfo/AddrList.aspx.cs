@@ -10,8 +10,8 @@ using mttShopBL;
 
 public partial class UserInfo_AddrList : conn
 {
-    protected static string Asheng = "";
-    protected static string ACity = "";
+    protected string Asheng = "";
+    protected string ACity = "";
     clsCookie cookie = new clsCookie();
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -266,7 +266,7 @@ public partial class UserInfo_shopCart : conn
         showList("");
     }
     static public bool BlYouHui = false;
-    protected static string strType = "";
+    protected string strType { get { return (string)ViewState["strType"] ?? ""; } set { ViewState["strType"] = value; } }
     protected void BtnCheck_Click(object sender, EventArgs e)
     {
 
