@@ -39,7 +39,8 @@ public class ProfileTests
         Assert.Contains("广东省广州市-天河路1号", html);
         Assert.Equal(1L, Site.Scalar($"SELECT COUNT(*) FROM Addr WHERE UserId={me.Uid} AND AUserName='张三' AND Asheng='广东省' AND Acity='广州市' AND Amobile='13900000000'"));
 
-        site.Post("BtnInsert", new(Address) { ["txtAUserName"] = "李四", ["txtAadd"] = "中山路2号" });
+        site.Post("BtnInsert", new(Address) { ["txtAUserName"] = "李四", ["txtAadd"] = "中山路2号", ["txtAtel"] = "", ["txtAcode"] = "" });
+        Assert.DoesNotContain("value=\"&amp;nbsp;\"", site.Html);
         string older = Regex.Matches(site.Html, "__doPostBack\\(&#39;(DataGrid1\\$[^&]+)&#39;")[1].Groups[1].Value;
         html = site.Post("$" + older);
         Assert.Contains("value=\"张三\"", html);

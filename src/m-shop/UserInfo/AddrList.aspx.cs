@@ -39,9 +39,9 @@ public partial class UserInfo_AddrList : conn
             }
             DataGrid1.SelectedIndex = i_Select;
             txtAUserName.Text = DataGrid1.SelectedItem.Cells[3].Text;
-            txtAtel.Text = DataGrid1.SelectedItem.Cells[4].Text;
+            txtAtel.Text = DataGrid1.SelectedItem.Cells[4].Text.Replace("&nbsp;", "");
             txtAmobile.Text = DataGrid1.SelectedItem.Cells[5].Text;
-            txtAcode.Text = DataGrid1.SelectedItem.Cells[6].Text;
+            txtAcode.Text = DataGrid1.SelectedItem.Cells[6].Text.Replace("&nbsp;", "");
             Literal LitAsheng = (Literal)DataGrid1.SelectedItem.FindControl("LitAsheng");
             Literal LitAcity = (Literal)DataGrid1.SelectedItem.FindControl("LitAcity");
             Literal LitAadd = (Literal)DataGrid1.SelectedItem.FindControl("LitAadd");
