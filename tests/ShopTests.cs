@@ -161,5 +161,6 @@ public class ShopTests
         Assert.Equal(13m, Site.Scalar($"SELECT Points FROM UserInfo WHERE Uid={s.Uid}"));
         Assert.Equal(1L, Site.Scalar($"SELECT COUNT(*) FROM Integral WHERE UserId={s.Uid} AND Money=13 AND beizhu='购物返回积分'"));
         Assert.DoesNotContain("确认收货", s.Site.Get("/UserInfo/BuyRecord.aspx"));
+        Assert.Contains("您的积分：13.00", s.Site.Get("/UserInfo/Exchange.aspx"));
     }
 }

@@ -143,6 +143,7 @@ public class UserInfo_BuyRecord : conn
                     string[] strF = { "Points" };
                     string[] StrV = { "Points + " + Dt.Rows[0][0].ToString() };
                     BLUserInfo.Update(strF, StrV, "WHERE Uid=" + cookie.CkeSession["UiUid"]);
+                    cookie.AddCkeSession("UiPoints", (Convert.ToDouble(cookie.CkeSession["UiPoints"]) + Convert.ToDouble(Dt.Rows[0][0])).ToString("0.00"));
                     Md_Integral mp = new Md_Integral();
                     mp.beizhu = "购物返回积分";
                     mp.Money = Convert.ToDouble(Dt.Rows[0][0]);
