@@ -8,18 +8,18 @@ public class JifoTests
     [Fact]
     public void ActivationMailIsSentAndItsLinkActivatesTheMember()
     {
-        var me = Site.NewMember(isJifo: false);
+        var me = Site.NewMember(isJifo: false, extra: "Mail=CONCAT('a+', Mail)");
         var site = new Site();
         site.Login(me.Name);
         Assert.Equal("/UserInfo/Nojifo.aspx", site.Path);
-        Assert.Contains($"{me.Name}@shop.example", site.Html);
+        Assert.Contains($"a+{me.Name}@shop.example", site.Html);
         Assert.Contains("alert('邮件发送成功,请注意查收！');", site.Post("butMail"));
 
-        string mail = Directory.GetFiles(Maildir).Select(File.ReadAllText).Single(m => m.Contains($"To: {me.Name}@shop.example"));
+        string mail = Directory.GetFiles(Maildir).Select(File.ReadAllText).Single(m => m.Contains($"To: a+{me.Name}@shop.example"));
         string html = Encoding.UTF8.GetString(Convert.FromBase64String(mail.Substring(mail.IndexOf("\n\n") + 2)));
-        Assert.Contains("测试（" + me.Name + "@shop.example）您好", html);
+        Assert.Contains("测试（a+" + me.Name + "@shop.example）您好", html);
         string link = Regex.Match(html, "href=\"http://127.0.0.1:8080(/UserInfo/jifo.aspx\\?[^\"]*)\"").Groups[1].Value;
-        Assert.Contains($"UserName={me.Name}@shop.example&jifo=", link);
+        Assert.Contains($"UserName=a%2b{me.Name}%40shop.example&jifo=", link);
         Assert.Contains("alert('您已经成功的激活了登录邮箱\\n点击回到会员首页！');location.href='../UserInfo/';", site.Get(link));
         Assert.Equal(true, Site.Scalar($"SELECT IsJifo FROM UserInfo WHERE Uid={me.Uid}"));
         Assert.Equal(0L, Site.Scalar($"SELECT COUNT(*) FROM Jifo WHERE UserId={me.Uid}"));

@@ -65,7 +65,7 @@ public class UserInfo_Nojifo : conn
                 mJifo.Mail = cookie.CkeSession["UiMail"];
                 BLJifo.Insert(mJifo);
 
-                toWhere = toWhere.Replace("{url}", "http://" + Request.Url.Authority + "/UserInfo/jifo.aspx?UserName=" + cookie.CkeSession["UiMail"] + "&jifo=" + jifo + "&blforget=0")
+                toWhere = toWhere.Replace("{url}", "http://" + Request.Url.Authority + "/UserInfo/jifo.aspx?UserName=" + Server.UrlEncode(cookie.CkeSession["UiMail"]) + "&jifo=" + jifo + "&blforget=0")
                     .Replace("{timenow}", DateTime.Now.ToString("yyyy-MM-dd")).Replace("{NikName}", cookie.CkeSession["UiNikName"])
                     .Replace("{username}", cookie.CkeSession["UiMail"]);
                 clsCommon.SendSMTPEMail(emailServerAddress, fromEmail, fromEmailPsw,
@@ -73,7 +73,7 @@ public class UserInfo_Nojifo : conn
             }
             else
             {
-                toWhere = toWhere.Replace("{url}", "http://" + Request.Url.Authority + "/UserInfo/jifo.aspx?UserName=" + cookie.CkeSession["UiMail"] + "&jifo=" + jiT.Rows[0][0].ToString() + "&blforget=0")
+                toWhere = toWhere.Replace("{url}", "http://" + Request.Url.Authority + "/UserInfo/jifo.aspx?UserName=" + Server.UrlEncode(cookie.CkeSession["UiMail"]) + "&jifo=" + jiT.Rows[0][0].ToString() + "&blforget=0")
                     .Replace("{timenow}", DateTime.Now.ToString("yyyy-MM-dd")).Replace("{NikName}", cookie.CkeSession["UiNikName"])
                     .Replace("{username}", cookie.CkeSession["UiMail"]);
                 clsCommon.SendSMTPEMail(emailServerAddress, fromEmail, fromEmailPsw,
