@@ -67,7 +67,7 @@ public class PayTests
             bool ok = q["service"] == "notify_verify" && q["partner"] == "YOUR_ALIPAY_PARTNER_ID" && q["notify_id"] == "N" + me.Name;
             using (var w = new StreamWriter(t.Result.Response.OutputStream)) w.Write(ok ? "true" : "false");
         });
-        string html = site.Get(query);
+        string html = new Site().Get(query); // 会话已过期：充值给订单号里的会员
         Assert.Contains("在线充值<font color=\"red\">50.00</font>元人民币成功", html);
         Assert.Equal(55m, Site.Scalar($"SELECT Money FROM UserInfo WHERE Uid={me.Uid}"));
         Assert.Equal(1L, Site.Scalar($"SELECT COUNT(*) FROM Prepaid WHERE UserId={me.Uid} AND Money=50 AND beizhu='支付宝在线充值：测试'"));

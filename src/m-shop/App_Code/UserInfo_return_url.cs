@@ -59,11 +59,11 @@ public class UserInfo_return_url : conn
         string[] strValue = new string[1];
         strFeild[0] = "Money";
         strValue[0] = "Money + " + Money;
-        string strWhere = " WHERE Uid=" + cookie.CkeSession["UiUid"];
+        string strWhere = " WHERE Uid=" + Ucode;
         string strSql = "";
         strSql += SengGuipin.clsService.UpdateTable(strFeild, strValue, strWhere, " UserInfo ", true) + "#";
         Md_Prepaid mp = new Md_Prepaid();
-        mp.UserId = Convert.ToInt32(cookie.CkeSession["UiUid"]);
+        mp.UserId = Convert.ToInt32(Ucode);
         mp.UserName = cookie.CkeSession["UiUserName"];
         mp.Money = Convert.ToDouble(Money);
         mp.beizhu = body;
