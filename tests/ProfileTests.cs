@@ -10,9 +10,12 @@ public class ProfileTests
         site.Login(me.Name);
         string html = site.Get("/UserInfo/upUser.aspx");
         Assert.Contains("普通会员", html);
-        html = site.Post("BtnArchive", new() { ["txtBirthday"] = "1990-5-6", ["txtMobile"] = "13800000000", ["DropSex"] = "女", ["txtUpwd"] = "newpass1" });
+        html = site.Post("BtnArchive", new() { ["txtBirthday"] = "1990-5-6", ["txtMobile"] = "13800000000", ["DropSex"] = "女", ["txtUpwd"] = "newpass1 " });
         Assert.Contains("alert('资料修改成功!');location.href='upUser.aspx';", html);
         Assert.Equal(1L, Site.Scalar($"SELECT COUNT(*) FROM UserInfo WHERE Uid={me.Uid} AND Birthday='1990-05-06' AND Mobile='13800000000' AND Sex='女' AND Upwd=MD5('newpass1')"));
+        var again = new Site();
+        again.Login(me.Name, "newpass1 ");
+        Assert.Equal("/UserInfo/", again.Path);
 
         site.Get("/UserInfo/upUser.aspx");
         html = site.Post("BtnArchive", new() { ["txtBirthday"] = "不是日期", ["txtMobile"] = "139" });

@@ -25,7 +25,7 @@ public class _Default : conn
         }
         string strWhere = " as a left join BaseTable as b on a.HeadFlag=b.BaseNo WHERE a.UserName=" + clsSqlConn.SqlValue(txtUserName.Text.Trim());
         DataTable dt = BLUserInfo.getDtb("LoginTn", strWhere, "a.Uid,a.UserName,a.Upwd,a.Mail,a.NikName,a.Points,a.Money,a.IsJifo,b.BaseMemo");
-        if (dt == null || dt.Rows.Count == 0 || dt.Rows[0]["Upwd"].ToString() != clsCommon.strMd5(txtUpwd.Text))
+        if (dt == null || dt.Rows.Count == 0 || dt.Rows[0]["Upwd"].ToString() != clsCommon.strMd5(txtUpwd.Text.Trim()))
         {
             clsJavaScript.Show("用户名或密码错误！");
             return;
