@@ -28,8 +28,8 @@ public class UserInfo_jifo : conn
                 clsJavaScript.ShowAndRedirect("参数错误！", "../");
                 return;
             }
-            username = (username ?? "").Replace("\\", "\\\\").Replace("'", "''");
-            jifo = (jifo ?? "").Replace("\\", "\\\\").Replace("'", "''");
+            username = clsSqlConn.SqlText(username ?? "");
+            jifo = clsSqlConn.SqlText(jifo ?? "");
             string strwhere = "WHERE Mail='" + username + "' AND jifo='" + jifo + "' AND blForget=" + blforget;
             DataTable Dt = BLJifo.getDtb("MailTn", strwhere, "jfId");
             if (Dt == null)

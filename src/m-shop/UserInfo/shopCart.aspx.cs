@@ -358,7 +358,7 @@ public partial class UserInfo_shopCart : conn
     }
     private static string SqlText(string value)
     {
-        return value == null ? "" : value.Replace("\\", "\\\\").Replace("'", "''");
+        return value == null ? "" : clsSqlConn.SqlText(value);
     }
     private static string SqlNumber(string value)
     {

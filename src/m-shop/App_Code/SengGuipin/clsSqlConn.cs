@@ -115,9 +115,17 @@ namespace SengGuipin
             }
             if (value is string)
             {
-                return "'" + ((string)value).Replace("\\", "\\\\").Replace("'", "''") + "'";
+                return "'" + SqlText((string)value) + "'";
             }
             return Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// 写在SQL字符串常量引号里的文字：MariaDB里反斜杠和单引号都要转义
+        /// </summary>
+        public static string SqlText(string value)
+        {
+            return value.Replace("\\", "\\\\").Replace("'", "''");
         }
     }
 }
