@@ -1,14 +1,11 @@
 public class ListTests
 {
-    static int Coupon(string name, int type, string faceValue) =>
-        Convert.ToInt32(Site.Scalar($"INSERT INTO shopCoupon (CouponName,CouponType,FaceValue,CountInt,buyInt,EndTime) VALUES ('{name}',{type},{faceValue},10,30,'2030-01-01'); SELECT LAST_INSERT_ID()"));
-
     [Fact]
     public void EachListShowsOnlyTheMembersOwnRows()
     {
         var me = Site.NewMember();
         var other = Site.NewMember();
-        int cid = Coupon("券" + me.Name, 1, "20");
+        int cid = Site.Coupon("券" + me.Name, 1, "20");
         foreach (var m in new[] { me, other })
         {
             Site.Exec($"INSERT INTO Prepaid (UserId,UserName,Money,beizhu) VALUES ({m.Uid},'{m.Name}',88,'充值{m.Name}')");
@@ -51,7 +48,7 @@ public class ListTests
     public void MyCouponsShowFaceValueAndBalanceByType()
     {
         var me = Site.NewMember();
-        int reach = Coupon("满减" + me.Name, 0, "0"), cash = Coupon("现金" + me.Name, 1, "20"), rate = Coupon("折扣" + me.Name, 2, "0.85");
+        int reach = Site.Coupon("满减" + me.Name, 0, "0"), cash = Site.Coupon("现金" + me.Name, 1, "20"), rate = Site.Coupon("折扣" + me.Name, 2, "0.85");
         Site.Exec($"INSERT INTO CouponType VALUES ({reach},100,10),({reach},200,30)");
         Site.Exec($"INSERT INTO detailCoupon (CpId,DCode,UserId,surplus) VALUES ({reach},'R{me.Name}',{me.Uid},-1),({cash},'C{me.Name}',{me.Uid},-1),"
             + $"({cash},'H{me.Name}',{me.Uid},5.5),({rate},'Z{me.Name}',{me.Uid},0)");

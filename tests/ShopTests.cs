@@ -109,9 +109,9 @@ public class ShopTests
         var s = Shopper();
         ToCart(s.Site, "甲" + s.Name);
         SetNum(s.Site, s.A, 2);
-        int reach = Convert.ToInt32(Site.Scalar($"INSERT INTO shopCoupon (CouponName,CouponType,FaceValue,EndTime) VALUES ('满减',0,0,'2030-01-01'); SELECT LAST_INSERT_ID()"));
-        int cash = Convert.ToInt32(Site.Scalar($"INSERT INTO shopCoupon (CouponName,CouponType,FaceValue,EndTime) VALUES ('现金',1,30,'2030-01-01'); SELECT LAST_INSERT_ID()"));
-        int rate = Convert.ToInt32(Site.Scalar($"INSERT INTO shopCoupon (CouponName,CouponType,FaceValue,EndTime) VALUES ('折扣',2,0.8,'2030-01-01'); SELECT LAST_INSERT_ID()"));
+        int reach = Site.Coupon("满减", 0, "0");
+        int cash = Site.Coupon("现金", 1, "30");
+        int rate = Site.Coupon("折扣", 2, "0.8");
         Site.Exec($"INSERT INTO CouponType VALUES ({reach},100,10),({reach},150,20),({reach},200,50)");
         Site.Exec($"INSERT INTO detailCoupon (CpId,DCode,UserId,surplus) VALUES ({reach},'R{s.Name}',{s.Uid},-1),({cash},'C{s.Name}',{s.Uid},-1),"
             + $"({cash},'H{s.Name}',{s.Uid},12.5),({rate},'Z{s.Name}',{s.Uid},-1),({cash},'U{s.Name}',{s.Uid},0)");
@@ -137,8 +137,8 @@ public class ShopTests
         var t = Shopper();
         ToCart(s.Site, "甲" + s.Name);
         ToCart(t.Site, "甲" + t.Name);
-        int cash = Convert.ToInt32(Site.Scalar($"INSERT INTO shopCoupon (CouponName,CouponType,FaceValue,EndTime) VALUES ('现金',1,500,'2030-01-01'); SELECT LAST_INSERT_ID()"));
-        int rate = Convert.ToInt32(Site.Scalar($"INSERT INTO shopCoupon (CouponName,CouponType,FaceValue,EndTime) VALUES ('折扣',2,0.8,'2030-01-01'); SELECT LAST_INSERT_ID()"));
+        int cash = Site.Coupon("现金", 1, "500");
+        int rate = Site.Coupon("折扣", 2, "0.8");
         Site.Exec($"INSERT INTO detailCoupon (CpId,DCode,UserId,surplus) VALUES ({cash},'G{s.Name}',{s.Uid},-1),({rate},'Z{t.Name}',{t.Uid},-1)");
         s.Site.Post("BtnCheck", new() { ["txtDCode"] = "G" + s.Name });
         t.Site.Post("BtnCheck", new() { ["txtDCode"] = "Z" + t.Name });

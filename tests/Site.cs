@@ -73,6 +73,10 @@ public class Site
         return (uid, name);
     }
 
+    // 新优惠券（到期时间2030-01-01）：返回 Cid
+    public static int Coupon(string name, int type, string faceValue) =>
+        Convert.ToInt32(Scalar($"INSERT INTO shopCoupon (CouponName,CouponType,FaceValue,CountInt,buyInt,EndTime) VALUES ('{name}',{type},{faceValue},10,30,'2030-01-01'); SELECT LAST_INSERT_ID()"));
+
     public string Login(string name, string password = "123456")
     {
         Get("/");
