@@ -47,7 +47,7 @@ public class PayTests
         var ret = new Dictionary<string, string>
         {
             ["out_trade_no"] = me.Uid + "|20261210", ["trade_no"] = "T" + me.Name, ["total_fee"] = "50.00",
-            ["subject"] = "支付宝在线充值", ["body"] = "测试", ["notify_id"] = "N" + me.Name, ["trade_status"] = "TRADE_SUCCESS"
+            ["subject"] = "支付宝在线充值", ["body"] = "测试#1", ["notify_id"] = "N" + me.Name, ["trade_status"] = "TRADE_SUCCESS"
         };
         ret["sign"] = Sign(ret);
         ret["sign_type"] = "MD5";
@@ -70,7 +70,7 @@ public class PayTests
         string html = new Site().Get(query); // 会话已过期：充值给订单号里的会员
         Assert.Contains("在线充值<font color=\"red\">50.00</font>元人民币成功", html);
         Assert.Equal(55m, Site.Scalar($"SELECT Money FROM UserInfo WHERE Uid={me.Uid}"));
-        Assert.Equal(1L, Site.Scalar($"SELECT COUNT(*) FROM Prepaid WHERE UserId={me.Uid} AND Money=50 AND beizhu='支付宝在线充值：测试'"));
-        Assert.Contains("支付宝在线充值：测试", site.Get("/UserInfo/PrepaidList.aspx"));
+        Assert.Equal(1L, Site.Scalar($"SELECT COUNT(*) FROM Prepaid WHERE UserId={me.Uid} AND Money=50 AND beizhu='支付宝在线充值：测试#1'"));
+        Assert.Contains("支付宝在线充值：测试#1", site.Get("/UserInfo/PrepaidList.aspx"));
     }
 }

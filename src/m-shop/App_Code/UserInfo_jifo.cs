@@ -28,21 +28,21 @@ public class UserInfo_jifo : conn
                 clsJavaScript.ShowAndRedirect("参数错误！", "../");
                 return;
             }
-            username = clsSqlConn.SqlText(username ?? "");
-            jifo = clsSqlConn.SqlText(jifo ?? "");
-            string strwhere = "WHERE Mail='" + username + "' AND jifo='" + jifo + "' AND blForget=" + blforget;
-            DataTable Dt = BLJifo.getDtb("MailTn", strwhere, "jfId");
+            username = username ?? "";
+            jifo = jifo ?? "";
+            string strwhere = "WHERE Mail=@p0 AND jifo=@p1 AND blForget=" + blforget;
+            DataTable Dt = BLJifo.getDtb("MailTn", strwhere, "jfId", username, jifo);
             if (Dt == null)
             {
                 return;
             }
             if (Dt.Rows.Count > 0)
             {
-                BLJifo.Delete(strwhere);
+                BLJifo.Delete(strwhere, username, jifo);
                 Md_UserInfo mUserInfo = new Md_UserInfo();
                 mUserInfo.IsJifo = true;
-                strwhere = "WHERE Mail='" + username + "'";
-                BLUserInfo.Update(mUserInfo, strwhere);
+                strwhere = "WHERE Mail=@p0";
+                BLUserInfo.Update(mUserInfo, strwhere, username);
                 cookie.AddCkeSession("UiIsJifo", "True");
                 clsJavaScript.ShowAndRedirect("您已经成功的激活了登录邮箱\\n点击回到会员首页！", "../UserInfo/");
             }

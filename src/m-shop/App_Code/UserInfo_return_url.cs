@@ -78,7 +78,7 @@ public class UserInfo_return_url : conn
                 sqlList.Add(sArray[i]);
                 strtmp += sArray[i] + "<br />";
             }
-            if (clsSqlConn.ExecuteSqlTran(sqlList) == 0)
+            if (clsSqlConn.ExecuteSqlTran(sqlList, mp.Values) == 0)
             {
                 LitLx.Text = strtmp;
             }

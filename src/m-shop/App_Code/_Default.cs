@@ -23,8 +23,8 @@ public class _Default : conn
             clsJavaScript.Show("请输入用户名和密码！");
             return;
         }
-        string strWhere = " as a left join BaseTable as b on a.HeadFlag=b.BaseNo WHERE a.UserName=" + clsSqlConn.SqlValue(txtUserName.Text.Trim());
-        DataTable dt = BLUserInfo.getDtb("LoginTn", strWhere, "a.Uid,a.UserName,a.Upwd,a.Mail,a.NikName,a.Points,a.Money,a.IsJifo,b.BaseMemo");
+        string strWhere = " as a left join BaseTable as b on a.HeadFlag=b.BaseNo WHERE a.UserName=@p0";
+        DataTable dt = BLUserInfo.getDtb("LoginTn", strWhere, "a.Uid,a.UserName,a.Upwd,a.Mail,a.NikName,a.Points,a.Money,a.IsJifo,b.BaseMemo", txtUserName.Text.Trim());
         if (dt == null || dt.Rows.Count == 0 || dt.Rows[0]["Upwd"].ToString() != clsCommon.strMd5(txtUpwd.Text.Trim()))
         {
             clsJavaScript.Show("用户名或密码错误！");

@@ -57,7 +57,7 @@ public partial class UserInfo_shopCart : conn
     {
         string strProcedureName = "GetTnYunFei";
         DataTable dt;
-        dt = mttShopBL.BLpeiSong.getDtb(strProcedureName, "WHERE ComName=" + DropKd.SelectedValue + " and provinceName like '" + SqlText(LitAsheng.Text) + "%'", "Pmoney");
+        dt = mttShopBL.BLpeiSong.getDtb(strProcedureName, "WHERE ComName=@p0 and provinceName like @p1", "Pmoney", DropKd.SelectedValue, LitAsheng.Text + "%");
         if (dt == null) { return; }
         if (dt.Rows.Count > 0)
         {
@@ -199,8 +199,8 @@ public partial class UserInfo_shopCart : conn
         if (txtDCode.Text != "" && strType != "")
         {
             string sWhere;
-            sWhere = " as a left join shopCoupon as b on a.CpId=b.Cid where a.DCode='" + SqlText(txtDCode.Text) + "'";
-            DataTable dtb = mttShopBL.BLdetailCoupon.getDtb("GetTypetn", sWhere, "a.CpId,b.UsedInt");
+            sWhere = " as a left join shopCoupon as b on a.CpId=b.Cid where a.DCode=@p0";
+            DataTable dtb = mttShopBL.BLdetailCoupon.getDtb("GetTypetn", sWhere, "a.CpId,b.UsedInt", txtDCode.Text);
             if (dtb == null) { return; }
 
             mttShopBL.Md_detailCoupon objdList = new mttShopBL.Md_detailCoupon();
@@ -214,8 +214,8 @@ public partial class UserInfo_shopCart : conn
             }
             else { objdList.surplus = 0.00; }
             objdList.useTime = DateTime.Now;
-            sWhere = "WHERE DCode='" + SqlText(txtDCode.Text) + "'";
-            mttShopBL.BLdetailCoupon.Update(objdList, sWhere);
+            sWhere = "WHERE DCode=@p0";
+            mttShopBL.BLdetailCoupon.Update(objdList, sWhere, txtDCode.Text);
             if (dtb.Rows.Count > 0)
             {
                 mttShopBL.Md_shopCoupon objShCpNo = new mttShopBL.Md_shopCoupon();
@@ -270,10 +270,10 @@ public partial class UserInfo_shopCart : conn
     protected void BtnCheck_Click(object sender, EventArgs e)
     {
 
-        string sWhere = "as a left join shopCoupon as b on a.CpId=b.Cid WHERE a.DCode='" + SqlText(txtDCode.Text) + "' and a.UserId=" + cookie.CkeSession["UiUid"];
+        string sWhere = "as a left join shopCoupon as b on a.CpId=b.Cid WHERE a.DCode=@p0 and a.UserId=" + cookie.CkeSession["UiUid"];
         string sCol = "a.surplus,a.UserId,a.Cstatus,b.CouponType,b.FaceValue,b.Cid";
         DataTable dtb;
-        dtb = mttShopBL.BLdetailCoupon.getDtb("GetCpNo", sWhere, sCol);
+        dtb = mttShopBL.BLdetailCoupon.getDtb("GetCpNo", sWhere, sCol, txtDCode.Text);
         if (dtb == null) { return; }
 
         if (dtb.Rows.Count > 0)
@@ -355,10 +355,6 @@ public partial class UserInfo_shopCart : conn
     protected void DropKd_SelectedIndexChanged(object sender, EventArgs e)
     {
 
-    }
-    private static string SqlText(string value)
-    {
-        return value == null ? "" : clsSqlConn.SqlText(value);
     }
     private static string SqlNumber(string value)
     {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
-using System.Globalization;
 using MySqlConnector;
 
 namespace SengGuipin
@@ -20,14 +19,14 @@ namespace SengGuipin
         /// <summary>
         /// 执行查询，出错时返回null
         /// </summary>
-        public static DataTable GetDataTable(string strSql)
+        public static DataTable GetDataTable(string strSql, params object[] values)
         {
             try
             {
                 using (MySqlConnection con = new MySqlConnection(ConnString))
                 {
                     DataTable dt = new DataTable();
-                    new MySqlDataAdapter(strSql, con).Fill(dt);
+                    new MySqlDataAdapter(Command(strSql, con, values)).Fill(dt);
                     return dt;
                 }
             }
@@ -40,22 +39,22 @@ namespace SengGuipin
         /// <summary>
         /// 执行一条SQL语句，返回影响的行数
         /// </summary>
-        public static int ExecuteSql(string strSql)
+        public static int ExecuteSql(string strSql, params object[] values)
         {
-            return ExecuteSqlTran(new List<string> { strSql });
+            return ExecuteSqlTran(new List<string> { strSql }, values);
         }
 
         /// <summary>
         /// 执行增加语句，返回新记录的编号，出错时返回0
         /// </summary>
-        public static int ExecuteInsert(string strSql)
+        public static int ExecuteInsert(string strSql, params object[] values)
         {
             try
             {
                 using (MySqlConnection con = new MySqlConnection(ConnString))
                 {
                     con.Open();
-                    MySqlCommand cmd = new MySqlCommand(strSql, con);
+                    MySqlCommand cmd = Command(strSql, con, values);
                     cmd.ExecuteNonQuery();
                     return (int)cmd.LastInsertedId;
                 }
@@ -69,7 +68,7 @@ namespace SengGuipin
         /// <summary>
         /// 在一个事务中执行多条SQL语句，返回影响的行数，失败时回滚并返回0
         /// </summary>
-        public static int ExecuteSqlTran(List<string> sqlList)
+        public static int ExecuteSqlTran(List<string> sqlList, params object[] values)
         {
             using (MySqlConnection con = new MySqlConnection(ConnString))
             {
@@ -82,7 +81,9 @@ namespace SengGuipin
                     {
                         if (strSql.Trim() != "")
                         {
-                            count += new MySqlCommand(strSql, con, tran).ExecuteNonQuery();
+                            MySqlCommand cmd = Command(strSql, con, values);
+                            cmd.Transaction = tran;
+                            count += cmd.ExecuteNonQuery();
                         }
                     }
                     tran.Commit();
@@ -97,35 +98,16 @@ namespace SengGuipin
         }
 
         /// <summary>
-        /// 把值写成SQL里的常量
+        /// 语句中的参数@p0、@p1…依次取values中的值
         /// </summary>
-        public static string SqlValue(object value)
+        private static MySqlCommand Command(string strSql, MySqlConnection con, object[] values)
         {
-            if (value == null)
+            MySqlCommand cmd = new MySqlCommand(strSql, con);
+            for (int i = 0; i < values.Length; i++)
             {
-                return "NULL";
+                cmd.Parameters.AddWithValue("@p" + i, values[i]);
             }
-            if (value is bool)
-            {
-                return (bool)value ? "1" : "0";
-            }
-            if (value is DateTime)
-            {
-                return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss") + "'";
-            }
-            if (value is string)
-            {
-                return "'" + SqlText((string)value) + "'";
-            }
-            return Convert.ToString(value, CultureInfo.InvariantCulture);
-        }
-
-        /// <summary>
-        /// 写在SQL字符串常量引号里的文字：MariaDB里反斜杠和单引号都要转义
-        /// </summary>
-        public static string SqlText(string value)
-        {
-            return value.Replace("\\", "\\\\").Replace("'", "''");
+            return cmd;
         }
     }
 }

@@ -17,9 +17,9 @@ namespace mttShopBL
         }
 
         /// <summary>
-        /// SELECT strField FROM 表 strWhere，出错时返回null
+        /// SELECT strField FROM 表 strWhere，strWhere中的@p0起依次为values，出错时返回null
         /// </summary>
-        public static DataTable getDtb(string strName, string strWhere, string strField)
+        public static DataTable getDtb(string strName, string strWhere, string strField, params object[] values)
         {
             string strLimit = "";
             Match top = Regex.Match(strField, @"^\s*top\s+(\d+)\s+", RegexOptions.IgnoreCase);
@@ -28,7 +28,7 @@ namespace mttShopBL
                 strField = strField.Substring(top.Length);
                 strLimit = " LIMIT " + top.Groups[1].Value;
             }
-            return clsSqlConn.GetDataTable("SELECT " + strField + " FROM " + TableName + " " + strWhere + strLimit);
+            return clsSqlConn.GetDataTable("SELECT " + strField + " FROM " + TableName + " " + strWhere + strLimit, values);
         }
 
         /// <summary>
@@ -36,11 +36,11 @@ namespace mttShopBL
         /// </summary>
         public static int Insert(Md md)
         {
-            return clsSqlConn.ExecuteInsert(Insert(md, true));
+            return clsSqlConn.ExecuteInsert(Insert(md, true), md.Values);
         }
 
         /// <summary>
-        /// 增加语句，blSql为true时只返回语句
+        /// 增加语句，字段值为参数@p0起的md.Values，blSql为true时只返回语句
         /// </summary>
         public static string Insert(Md md, bool blSql)
         {
@@ -48,27 +48,29 @@ namespace mttShopBL
             List<string> values = new List<string>();
             foreach (object value in fields.Values)
             {
-                values.Add(clsSqlConn.SqlValue(value));
+                values.Add("@p" + values.Count);
             }
             string strSql = "INSERT INTO " + TableName + " (" + string.Join(",", fields.Keys) + ") VALUES (" + string.Join(",", values) + ")";
             if (!blSql)
             {
-                clsSqlConn.ExecuteSql(strSql);
+                clsSqlConn.ExecuteSql(strSql, md.Values);
             }
             return strSql;
         }
 
         /// <summary>
-        /// 修改已设置的字段
+        /// 修改已设置的字段，strWhere中的@p0起依次为values
         /// </summary>
-        public static int Update(Md md, string strWhere)
+        public static int Update(Md md, string strWhere, params object[] values)
         {
-            List<string> values = new List<string>();
+            List<object> parameters = new List<object>(values);
+            List<string> sets = new List<string>();
             foreach (KeyValuePair<string, object> field in md.Fields)
             {
-                values.Add(field.Key + "=" + clsSqlConn.SqlValue(field.Value));
+                sets.Add(field.Key + "=@p" + parameters.Count);
+                parameters.Add(field.Value);
             }
-            return clsSqlConn.ExecuteSql("UPDATE " + TableName + " SET " + string.Join(",", values) + " " + strWhere);
+            return clsSqlConn.ExecuteSql("UPDATE " + TableName + " SET " + string.Join(",", sets) + " " + strWhere, parameters.ToArray());
         }
 
         /// <summary>
@@ -79,9 +81,9 @@ namespace mttShopBL
             clsService.UpdateTable(strField, strValue, strWhere, TableName, false);
         }
 
-        public static int Delete(string strWhere)
+        public static int Delete(string strWhere, params object[] values)
         {
-            return clsSqlConn.ExecuteSql("DELETE FROM " + TableName + " " + strWhere);
+            return clsSqlConn.ExecuteSql("DELETE FROM " + TableName + " " + strWhere, values);
         }
     }
 

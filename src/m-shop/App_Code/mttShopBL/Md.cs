@@ -27,6 +27,14 @@ namespace mttShopBL
                 return fields;
             }
         }
+
+        /// <summary>
+        /// 已设置字段的值，次序同Fields
+        /// </summary>
+        public object[] Values
+        {
+            get { return new List<object>(Fields.Values).ToArray(); }
+        }
     }
 
     public class Md_Addr : Md
