@@ -45,12 +45,12 @@ namespace mttShopBL
         public static string Insert(Md md, bool blSql)
         {
             Dictionary<string, object> fields = md.Fields;
-            List<string> values = new List<string>();
-            foreach (object value in fields.Values)
+            List<string> names = new List<string>();
+            foreach (string key in fields.Keys)
             {
-                values.Add("@p" + values.Count);
+                names.Add("@p" + names.Count);
             }
-            string strSql = "INSERT INTO " + TableName + " (" + string.Join(",", fields.Keys) + ") VALUES (" + string.Join(",", values) + ")";
+            string strSql = "INSERT INTO " + TableName + " (" + string.Join(",", fields.Keys) + ") VALUES (" + string.Join(",", names) + ")";
             if (!blSql)
             {
                 clsSqlConn.ExecuteSql(strSql, md.Values);
